@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnMenuActualizarClick : MonoBehaviour {
+	
+	void OnClick()
+	{
+		Application.LoadLevel("userMenu");
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class OnPerfOkClick : MonoBehaviour {
+
+	void OnClick () {
+	    Application.LoadLevel("userMenu");
+	}
+}
