@@ -9,7 +9,7 @@ public class OnIconClick : MonoBehaviour {
 	{
 		iconNum = 1;
 
-		icon = GameObject.Find("UI Waiting/Camera/Anchor/Panel/SinConfirmar/Fondo/Nuevo Estudio/Mas Rodajes/Tu/Icono/Background");
+		icon = transform.FindChild("Background").gameObject;
 	}
 
 	private void OnClick()

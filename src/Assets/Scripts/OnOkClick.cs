@@ -25,7 +25,7 @@ public class OnOkClick : MonoBehaviour {
 			GameObject.Find("Player").GetComponent<Game>().setPlayerId(1,PlayerPrefs.GetInt("playId"));
 			GameObject.Find("Player").GetComponent<Game>().SetId(0);
 			GameObject.Find("Player").GetComponent<Game>().SetMaxRound(int.Parse(rounds.GetComponent<UILabel>().text));
-			GameObject.Find("Player").GetComponent<Game>().getPlayer(1).SetIcon(icons.GetComponent<OnIconSelectClick>().getIcon());
+			GameObject.Find("Player").GetComponent<Game>().getPlayer(1).SetIcon(icons.GetComponent<OnIconClick>().getIcon());
 			for(int i = 2; i < GetNumOfPlayers() + 1; i ++)
 			{
 				GameObject.Find("Player").GetComponent<Game>().setPlayerId(i,playerContainer.transform.FindChild("Jugador" + i).GetComponent<Player>().GetId());

@@ -38,6 +38,7 @@ public class InitializeGame : MonoBehaviour {
 		{
 			if(!CheckCorrectLoginDone())
 			{
+				PlayerPrefs.DeleteAll();
 				frogatu();
 				return;
 			}
@@ -85,7 +86,7 @@ public class InitializeGame : MonoBehaviour {
 	private bool CheckCorrectLoginDone()
 	{
 		if(PlayerPrefs.HasKey("deviceIdentifier") &&
-		   PlayerPrefs.GetString("deviceIdentifier").Equals(MD5Test.Md5Sum(PlayerPrefs.GetInt("playId")+SystemInfo.deviceUniqueIdentifier+"LOGIN_SALT_PLACEHOLDER"))
+		   PlayerPrefs.GetString("deviceIdentifier").Equals(MD5Test.Md5Sum(PlayerPrefs.GetInt("playId")+SystemInfo.deviceUniqueIdentifier+"DEVICE_ID_SALT_PLACEHOLDER"))
 		){
 			return true;
 		}

@@ -17,4 +17,5 @@ public class Constants
 	public static string GCM_send_id = "YOUR_GCM_SENDER_ID";
 	public static string urbair_key_id = "YOUR_URBAN_AIRSHIP_KEY";
 	public static string urbair_sec_id = "YOUR_URBAN_AIRSHIP_SECRET";
+	public enum SkipType { pass = 5, bbpass = 6 };
 }
