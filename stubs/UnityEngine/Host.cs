@@ -124,6 +124,7 @@ namespace UnityEngine
 			Prime31.StandIn.Reset();
 			PoolManager.Reset();
 			FingerGestures.Reset();
+			iTween.Reset();
 		}
 
 		// --- objects ---

@@ -54,6 +54,35 @@ public static class Scene
 		return On<T>(Child(parent, path));
 	}
 
+	// what the intro leaves to every later level: "SFSConnection" connected and logged in, "Player" with its Game
+	public static SmartFoxConnection Connect()
+	{
+		InitializeGame curtain = Add<InitializeGame>("Cortina_dcha");
+		curtain.enabled = false;
+		Add<Game>("Player");
+		Add<PlayerInfo>("Player");
+		SmartFoxConnection connection = Add<SmartFoxConnection>("SFSConnection");
+		connection.init = curtain;
+		Host.RunFrame();
+		Host.RunFrame();
+		return connection;
+	}
+
+	// loads a level as Application.LoadLevel does, with the objects that the builder makes; its scripts start at the next frame
+	public static void Load(string level, Action build)
+	{
+		Host.RegisterScene(level, build);
+		Application.LoadLevel(level);
+		Host.RunFrame();
+	}
+
+	// the server's answer, dispatched at the next frame
+	public static void Answer(string command, Sfs2X.Entities.Data.ISFSObject parameters)
+	{
+		Sfs2X.ServerStandIn.Push(command, parameters);
+		Host.RunFrame();
+	}
+
 	// a prefab: an asset with the children at the given paths, each child named "Label" or "Texto" with a UILabel
 	public static GameObject Prefab(string name, params string[] children)
 	{
