@@ -1,6 +1,6 @@
 // Unity's part at the start of the game, and no more: the objects of the intro scene, the PopUpMessage prefab,
 // then frames of simulated time (against the server stand-in) until the game loads another level.
-// "--server-down" starts with the server stand-in down, "--no-internet" with no internet.
+// "--server-down" starts with the server stand-in down (it comes up after 30 s), "--no-internet" with no internet.
 using System;
 using UnityEngine;
 
@@ -23,16 +23,29 @@ public static class Program
 
 		GameObject anchor = Add(new GameObject("UI Intro"), "Camera/Anchor");
 		anchor.AddComponent<UIPanel>();
-		Add(anchor, "PrefabVentanaNotificacion");
+		Transform notice = Add(anchor, "PrefabVentanaNotificacion").transform;
 		InitializeGame curtain = new GameObject("Cortina_dcha").AddComponent<InitializeGame>();
 		GameObject player = new GameObject("Player");
 		player.AddComponent<Game>();
 		player.AddComponent<PlayerInfo>();
 		new GameObject("SFSConnection").AddComponent<SmartFoxConnection>().init = curtain;
 
+		string shown = null;
 		for (float t = 0f; t < 120f; t += 1f / 30f)
 		{
+			if (t >= 30f && !Sfs2X.ServerStandIn.Up)
+			{
+				Sfs2X.ServerStandIn.Up = true;
+				Console.WriteLine("Server up");
+			}
 			Host.RunFrame(1f / 30f);
+			// what the screen shows: the text of the pop-up, when it changes
+			if (notice != null && notice.childCount > 0)
+			{
+				string text = notice.GetChild(notice.childCount - 1).Find("Texto").GetComponent<UILabel>().text;
+				if (text != shown)
+					Console.WriteLine("Pop-up: " + (shown = text));
+			}
 			if (Application.loadedLevelName != string.Empty)
 			{
 				Console.WriteLine("Level loaded: " + Application.loadedLevelName);
