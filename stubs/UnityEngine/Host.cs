@@ -172,11 +172,17 @@ namespace UnityEngine
 				foreach (Object o in batch)
 				{
 					if (o.destroyed) continue;
-					if (o is GameObject) DestroyObject((GameObject)o);
-					else if (o is Transform) DestroyObject(((Transform)o).gameObject);
-					else DestroyComponent((Component)o);
+					DestroyNow(o);
 				}
 			}
+		}
+
+		// what a Destroy does at the end of the frame, and DestroyImmediate at once
+		internal static void DestroyNow(Object o)
+		{
+			if (o is GameObject) DestroyObject((GameObject)o);
+			else if (o is Transform) DestroyObject(((Transform)o).gameObject);
+			else DestroyComponent((Component)o);
 		}
 
 		static void DestroyObject(GameObject go)

@@ -39,6 +39,13 @@ namespace UnityEngine
 			Host.destroyQueue.Add(obj);
 		}
 
+		// at once, not at the end of the frame
+		public static void DestroyImmediate(Object obj)
+		{
+			if (obj == null) return;
+			Host.DestroyNow(obj);
+		}
+
 		public static void Destroy(Object obj, float t)
 		{
 			if (obj == null) return;

@@ -19,7 +19,7 @@ public class OnOkClick : MonoBehaviour {
 		if(GetComponent<UIButton>().enabled)
 		{
 			GetComponent<Collider>().enabled = false;
-			Destroy(GameObject.Find("Player").GetComponent<Game>());
+			DestroyImmediate(GameObject.Find("Player").GetComponent<Game>());
 			GameObject.Find("Player").AddComponent<Game>();
 			GameObject.Find("Player").GetComponent<Game>().SetTurn(PlayerPrefs.GetInt("playId"));
 			GameObject.Find("Player").GetComponent<Game>().setPlayerId(1,PlayerPrefs.GetInt("playId"));
