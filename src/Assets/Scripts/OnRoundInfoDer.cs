@@ -77,6 +77,7 @@ public class OnRoundInfoDer : MonoBehaviour {
 						}
 						else
 						{
+								transform.parent.parent.parent.name = "roundV";
 								go = NGUITools.AddChild (container, general);
 								go.name = "General";
 								
