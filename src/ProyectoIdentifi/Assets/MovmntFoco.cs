@@ -27,7 +27,7 @@ public class MovmntFoco : MonoBehaviour {
 	
 	private void ChangeDirection()
 	{
-		speed = speed;
+		speed = speed.magnitude * new Vector3(speed.normalized.y, -speed.normalized.x, 0);
 	}
 	
 	private bool CheckOuterLimits()
