@@ -115,6 +115,22 @@ public class BoardTests : HostTest
 		Assert.NotNull(GameObject.Find("Info1/Background/Turno"));
 	}
 
+	// a double tap turns a tile in the hand, and not once it is placed on a line
+	[Fact]
+	public void ADoubleTapTurnsOnlyATileNotYetPlaced()
+	{
+		Board(Me, new[] { 17, 1 }, new[] { 30, 47 });
+		GameObject tile = GameObject.Find("Ficha_0");
+		Transform piece = tile.transform.Find("Pieza");
+		float before = piece.rotation.eulerAngles.z;
+		tile.SendMessage("OnDoubleClick");
+		Assert.Equal((before + 180f) % 360f, piece.rotation.eulerAngles.z, 2);
+		Drop(Drag(0), Mark(1));
+		before = piece.rotation.eulerAngles.z;
+		tile.SendMessage("OnDoubleClick");
+		Assert.Equal(before, piece.rotation.eulerAngles.z, 2);
+	}
+
 	[Fact]
 	public void DrawLastTakeAndPass()
 	{
