@@ -33,14 +33,7 @@ public class BoardTests : HostTest
 	static SFSObject Reload(int type, params object[] pairs)
 	{
 		SFSObject o = Panels("turns", Me, 1, "Bartholomew Long;1(39)");
-		pairs = new object[] { "type", type, "partida", GameId, "movNum", 4 }.Concat(pairs).ToArray();
-		for (int i = 0; i < pairs.Length; i += 2)
-		{
-			object v = pairs[i + 1];
-			string put = v is int ? "PutInt" : v is bool ? "PutBool" : v is string ? "PutUtfString" : "PutIntArray";
-			typeof(SFSObject).GetMethod(put).Invoke(o, new[] { pairs[i], v });
-		}
-		return o;
+		return Scene.Put(o, new object[] { "type", type, "partida", GameId, "movNum", 4 }.Concat(pairs).ToArray());
 	}
 
 	static void Click(string path)

@@ -24,7 +24,7 @@ public class ChatTests : HostTest
 	static string Said(int i, out Transform bubble)
 	{
 		bubble = GameObject.Find(Chat + "Texts/Position").transform.GetChild(i);
-		return bubble.name + " " + ResultsTests.Text(bubble, "Offset/Posicionador/Texto/Label");
+		return bubble.name + " " + Scene.Text(bubble, "Offset/Posicionador/Texto/Label");
 	}
 
 	[Fact]
@@ -41,7 +41,7 @@ public class ChatTests : HostTest
 		Assert.Null(GameObject.Find("Tiles/pos0"));
 		Host.Run(0.2f);
 		Assert.Equal(GameId, ServerStandIn.Last("loadmessages").GetInt("game"));
-		Scene.Answer("loadmessages", ResultsTests.Sfs("messages", new[] { "Hi", "Hello" }, "ids", new[] { Me, Other }, "usrsNames", new[] { "Ana", "Bob" }));
+		Scene.Answer("loadmessages", Scene.Sfs("messages", new[] { "Hi", "Hello" }, "ids", new[] { Me, Other }, "usrsNames", new[] { "Ana", "Bob" }));
 		Transform mine, theirs;
 		Assert.Equal(new[] { "FraseDerecha(Clone) Hi", "FraseIzquierda(Clone) Bob:\nHello" }, new[] { Said(0, out mine), Said(1, out theirs) });
 		Assert.Equal(new Vector3(-20, 865, 0), mine.Find("Offset").localPosition);
@@ -53,7 +53,7 @@ public class ChatTests : HostTest
 		ISFSObject sent = ServerStandIn.Last("savemessage");
 		Assert.Equal(new object[] { Me, GameId, "Bye", "" }, new object[] { sent.GetInt("player"), sent.GetInt("game"), sent.GetUtfString("text"), input.text });
 		foreach (int game in new[] { 99, GameId })
-			Scene.Answer("reload", ResultsTests.Sfs("type", 5, "partida", game, "message", "Ciao " + game, "usrname", "Bob"));
+			Scene.Answer("reload", Scene.Sfs("type", 5, "partida", game, "message", "Ciao " + game, "usrname", "Bob"));
 		Assert.Equal(new[] { "FraseDerecha(Clone) Bye", "FraseIzquierda(Clone) Bob:\nCiao " + GameId }, new[] { Said(2, out mine), Said(3, out theirs) });
 		Assert.Equal(4, mine.parent.childCount);
 	}

@@ -34,13 +34,13 @@ public class HistoryTests : HostTest
 	public void TheArrowListsThisRoundAnteriorEarlierRoundsCloseHidesThem()
 	{
 		Transform info = Open(1, "Ana;1(12)[6]", "Bob;2(0)[7]", "Ana;3(0)[5]");
-		Assert.Equal(new[] { "Round 2", "Bob drew a tile", "Ana passed" }, new[] { Text(info.parent.parent, "Cabeceras/Label"), Text(info.GetChild(0), "Texto"), Text(info.GetChild(1), "Texto") });
+		Assert.Equal(new[] { "Round 2", "Bob drew a tile", "Ana passed" }, new[] { Scene.Text(info.parent.parent, "Cabeceras/Label"), Scene.Text(info.GetChild(0), "Texto"), Scene.Text(info.GetChild(1), "Texto") });
 		Assert.Equal(485, info.GetChild(1).localPosition.y);
 		Host.Run(1f);
 		Assert.Null(GameObject.Find("Display/Small"));
 		GameObject.Find(Large + "Botones/Anterior").SendMessage("OnClick");
 		Host.RunFrame();
-		Assert.Equal(new[] { "1", "Ana played 1|3", "∆" }, new[] { info.childCount + "", Text(info.GetChild(0), "Texto"), Text(info.GetChild(0), "Icono") });
+		Assert.Equal(new[] { "1", "Ana played 1|3", "∆" }, new[] { info.childCount + "", Scene.Text(info.GetChild(0), "Texto"), Scene.Text(info.GetChild(0), "Icono") });
 		GameObject.Find(Large + "Botones/Cerrar").SendMessage("OnClick");
 		Host.Run(1f);
 		Assert.Null(GameObject.Find(Large));
@@ -57,7 +57,7 @@ public class HistoryTests : HostTest
 	public void AnEntryShowsItsPlayerMoveTileAndTilesLeft(string entry, string text, string tiles, string icon)
 	{
 		Transform line = Open(0, entry).GetChild(0);
-		Assert.Equal(new[] { text, tiles, icon }, new[] { Text(line, "Texto"), Text(line, "Tiles"), Text(line, "Icono") });
+		Assert.Equal(new[] { text, tiles, icon }, new[] { Scene.Text(line, "Texto"), Scene.Text(line, "Tiles"), Scene.Text(line, "Icono") });
 		Assert.Equal(icon == "Ω", line.Find("Tiles").GetComponent<UILabel>().color == Color.red);
 	}
 

@@ -48,7 +48,7 @@ public class LeaveTests : HostTest
 		ISFSObject s = ServerStandIn.Last("giveup");
 		Assert.Equal(new object[] { Me, GameId, "A player gave up" }, new object[] { s.GetInt("player"), s.GetInt("game"), s.GetUtfString("subtitle") });
 		Assert.Null(GameObject.Find("Tiles/pos0"));
-		Scene.Answer("giveup", ResultsTests.Sfs("resp", 1));
+		Scene.Answer("giveup", Scene.Sfs("resp", 1));
 		Assert.Equal("userMenu", Application.loadedLevelName);
 	}
 

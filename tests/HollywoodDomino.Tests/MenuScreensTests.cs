@@ -73,7 +73,7 @@ public class MenuScreensTests : HostTest
 		Scene.Answer("playerinfo", info);
 		Transform perfil = GameObject.Find("UI GameSettings/Camera/Anchor/Panel/Perfil").transform;
 		Assert.Equal(new[] { "Kardo", "120 pts", "3", "2", "9" }, new[] { "Datos/Nombre/Label", "Datos/Puntos/Label",
-			"Estadisticas/Partidas ganadas/Res/Label", "Estadisticas/Partidas perdidas/Res/Label", "Estadisticas/Partidas jugadas/Res/Label" }.Select(l => Text(perfil, l)));
+			"Estadisticas/Partidas ganadas/Res/Label", "Estadisticas/Partidas perdidas/Res/Label", "Estadisticas/Partidas jugadas/Res/Label" }.Select(l => Scene.Text(perfil, l)));
 		Click(perfil.Find("Button"));
 		Host.RunFrame();
 		Assert.Equal("userMenu", Application.loadedLevelName);

@@ -14,7 +14,7 @@ public class PushTests : HostTest
 	{
 		Prime31.StandIn.PushRegistrationId = regId;
 		Scene.Connect();
-		Scene.Answer("checkpass", ResultsTests.Sfs("resp", 1, "id", 7));
+		Scene.Answer("checkpass", Scene.Sfs("resp", 1, "id", 7));
 		ISFSObject sent = ServerStandIn.Last("registerpush") ?? new SFSObject();
 		Assert.Equal(new object[] { regId ?? "", regId, regId == null ? 0 : 7 }, new object[] { PlayerPrefs.GetString("pushId"), sent.GetUtfString("regid"), sent.GetInt("usid") });
 	}

@@ -10,24 +10,7 @@ public class ResultsTests : HostTest
 {
 	public const string Centro = "PosicionadorCentro/Centro", Info = "UI GameMenu/Camera/Anchor/PrefabMenuInformacion";
 
-	public static string Text(Transform t, string path) { return t.Find(path).GetComponent<UILabel>().text; }
-
 	public static SentRequest Sent() { return ServerStandIn.Requests.Last(); }
-
-	// an answer of key, value pairs
-	public static SFSObject Sfs(params object[] kv)
-	{
-		SFSObject o = new SFSObject();
-		for (int i = 0; i < kv.Length; i += 2)
-			switch (kv[i + 1])
-			{
-				case int v: o.PutInt((string)kv[i], v); break;
-				case string v: o.PutUtfString((string)kv[i], v); break;
-				case int[] v: o.PutIntArray((string)kv[i], v); break;
-				default: o.PutUtfStringArray((string)kv[i], (string[])kv[i + 1]); break;
-			}
-		return o;
-	}
 
 	// a results panel: its loader, the close button at Fondo/Base, the arrows at Fondo/Flechas
 	static void Panel(string name, params System.Type[] s)
@@ -69,9 +52,9 @@ public class ResultsTests : HostTest
 		Host.Run(1f);
 		Assert.Equal(new[] { Other, GameId }, new[] { Sent().Params.GetInt("player"), Sent().Params.GetInt("game") });
 		Assert.Null(GameObject.Find("Display/Small") ?? GameObject.Find(Info));
-		Scene.Answer("loadroundinfo", Sfs("puntos", new[] { 3, 5 }, "length", 2, "name", "Bob"));
+		Scene.Answer("loadroundinfo", Scene.Sfs("puntos", new[] { 3, 5 }, "length", 2, "name", "Bob"));
 		Transform r = GameObject.Find(Centro + "/Ronda").transform;
-		Assert.Equal(new[] { "5", "8", "Bob" }, new[] { Text(r, "Datos/ListaPuntos/Puntos2"), Text(r, "Datos/ListaPuntos/PuntosTot"), Text(r, "Cabeceras/Label") });
+		Assert.Equal(new[] { "5", "8", "Bob" }, new[] { Scene.Text(r, "Datos/ListaPuntos/Puntos2"), Scene.Text(r, "Datos/ListaPuntos/PuntosTot"), Scene.Text(r, "Cabeceras/Label") });
 	}
 
 	// players 1..N, past rounds (oldest first), the general table, player 1...; `asked`: the player or round
@@ -99,17 +82,17 @@ public class ResultsTests : HostTest
 	{
 		Show(1, "Ronda", 2).Find("Fondo/Flechas/Der").gameObject.SendMessage("OnClick");
 		Host.RunFrame();
-		Scene.Answer("loadroundinfo", Sfs("allNames", new[] { "Ana", "Bartholomew Long" }, "allPuntos", new[] { 20, 14 }));
+		Scene.Answer("loadroundinfo", Scene.Sfs("allNames", new[] { "Ana", "Bartholomew Long" }, "allPuntos", new[] { 20, 14 }));
 		Transform g = GameObject.Find(Centro + "/General").transform;
-		Assert.Equal(new[] { "Bartholomew", "14" }, new[] { Text(g, "Datos/ListaNombres/Nombre2"), Text(g, "Datos/ListaPuntos/Puntos2") });
+		Assert.Equal(new[] { "Bartholomew", "14" }, new[] { Scene.Text(g, "Datos/ListaNombres/Nombre2"), Scene.Text(g, "Datos/ListaPuntos/Puntos2") });
 	}
 
 	[Fact]
 	public void APastRoundShowsItsWinnerPointsAndTicketHolder()
 	{
 		Transform p = Show(3, "PrevRound", -1);
-		Scene.Answer("loadprevroundinfo", Sfs("puntos", new[] { 10, 0 }, "ticket", 0, "roundwinner", "Bob", "playerNames", new[] { "Ana", "Bob" }));
-		Assert.Equal(new[] { "Ha ganado Bob!!", " Final de Ronda 2", "10" }, new[] { Text(p, "Datos/Mensaje/Label"), Text(p, "Cabeceras/Label"), Text(p, "Datos/ListaPuntos/Puntos1") });
+		Scene.Answer("loadprevroundinfo", Scene.Sfs("puntos", new[] { 10, 0 }, "ticket", 0, "roundwinner", "Bob", "playerNames", new[] { "Ana", "Bob" }));
+		Assert.Equal(new[] { "Ha ganado Bob!!", " Final de Ronda 2", "10" }, new[] { Scene.Text(p, "Datos/Mensaje/Label"), Scene.Text(p, "Cabeceras/Label"), Scene.Text(p, "Datos/ListaPuntos/Puntos1") });
 		Assert.Equal(new[] { false, true, true, false }, new[] { "1/Esponjin", "2/Esponjin", "1/Admit", "2/Admit" }.Select(s => p.Find("Datos/ListaImag/Pos" + s).gameObject.activeSelf));
 	}
 

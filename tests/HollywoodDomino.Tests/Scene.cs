@@ -1,6 +1,7 @@
 // The host's part for the tests: builds the scene objects that the scripts look up, from their paths,
 // and the prefabs that they load, as the engine's scenes and assets would hold them.
 using System;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 using Xunit;
 
@@ -82,6 +83,26 @@ public static class Scene
 		Sfs2X.ServerStandIn.Push(command, parameters);
 		Host.RunFrame();
 	}
+
+	// the parameters of a server answer from key, value pairs (int, bool, string, int[], string[]), added to an object
+	public static SFSObject Put(SFSObject o, params object[] pairs)
+	{
+		for (int i = 0; i < pairs.Length; i += 2)
+			switch (pairs[i + 1])
+			{
+				case int v: o.PutInt((string)pairs[i], v); break;
+				case bool v: o.PutBool((string)pairs[i], v); break;
+				case string v: o.PutUtfString((string)pairs[i], v); break;
+				case int[] v: o.PutIntArray((string)pairs[i], v); break;
+				default: o.PutUtfStringArray((string)pairs[i], (string[])pairs[i + 1]); break;
+			}
+		return o;
+	}
+
+	public static SFSObject Sfs(params object[] pairs) { return Put(new SFSObject(), pairs); }
+
+	// the text of the label at a path below an object
+	public static string Text(Transform t, string path) { return t.Find(path).GetComponent<UILabel>().text; }
 
 	// a prefab: an asset with the children at the given paths, each child named "Label" or "Texto" with a UILabel
 	public static GameObject Prefab(string name, params string[] children)

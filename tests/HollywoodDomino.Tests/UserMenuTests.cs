@@ -89,7 +89,6 @@ public class UserMenuTests : HostTest
 	static Transform Pages { get { return GameObject.Find(P + "YourTurn/Posicionador").transform; } }
 	static Transform Clap(int page, int c) { return Pages.Find("YourTurnGames(Clone)00" + page + "/Claquetas/Claqueta" + c); }
 	internal static void Labels(GameObject root, params string[] paths) { foreach (string l in paths) Scene.On<UILabel>(root, l); }
-	internal static string Text(Transform t, string path) { return t.Find(path).GetComponent<UILabel>().text; }
 	static void Click(string path) { GameObject.Find(path).SendMessage("OnClick"); }
 	internal static void Click(Transform t) { t.gameObject.SendMessage("OnClick"); }
 
@@ -104,7 +103,7 @@ public class UserMenuTests : HostTest
 	{
 		Menu(3);
 		Assert.Equal(Me, ServerStandIn.Last("loadgames").GetInt("usuario"));
-		Assert.Equal(new[] { "Game 1", Day(0), "ROUND 2/5", "11" }, new[] { "Titulo/Title", "Date", "Rounds", "RemTiles" }.Select(l => Text(Clap(3, 0), "Posicionador/" + l)));
+		Assert.Equal(new[] { "Game 1", Day(0), "ROUND 2/5", "11" }, new[] { "Titulo/Title", "Date", "Rounds", "RemTiles" }.Select(l => Scene.Text(Clap(3, 0), "Posicionador/" + l)));
 		Assert.Equal(new[] { 1, 2, 3 }, Shown());
 		Assert.NotNull(GameObject.Find(Arrows + "Der/1"));
 	}
@@ -120,7 +119,7 @@ public class UserMenuTests : HostTest
 		Assert.Equal(new[] { 2 }, Enumerable.Range(0, 5).Where(i => pos.GetChild(i).gameObject.activeSelf));
 		Assert.Equal(Enumerable.Range(1, games), Shown());
 		Assert.Equal(emptyLabel, pos.Find("YourTurnGames(Clone)003/Label").gameObject.activeSelf);
-		if (emptyLabel) Assert.Equal(Language.Get("HD_USMENU_VACIO"), Text(pos, "YourTurnGames(Clone)003/Label"));
+		if (emptyLabel) Assert.Equal(Language.Get("HD_USMENU_VACIO"), Scene.Text(pos, "YourTurnGames(Clone)003/Label"));
 		Assert.Null(GameObject.Find(Arrows + "Der/1"));
 	}
 
@@ -257,7 +256,7 @@ public class UserMenuTests : HostTest
 		Host.RunFrame();
 		Host.RunFrame();
 		Transform friends = menu.Find("Friends");
-		string[] listed = Enumerable.Range(0, friends.childCount).Select(i => Text(friends.GetChild(i), "Label")).ToArray();
+		string[] listed = Enumerable.Range(0, friends.childCount).Select(i => Scene.Text(friends.GetChild(i), "Label")).ToArray();
 		Click(friends.GetChild(pick));
 		Host.RunFrame();
 		return listed;
@@ -285,7 +284,7 @@ public class UserMenuTests : HostTest
 		// removing the first packs the others into the first places
 		Click(board.GetChild(0).Find("Fondo/Borrar"));
 		Host.RunFrame();
-		Assert.Equal(new[] { "Juan", "Ana" }, Enumerable.Range(0, board.childCount).Select(i => Text(board.GetChild(i), "Label")));
+		Assert.Equal(new[] { "Juan", "Ana" }, Enumerable.Range(0, board.childCount).Select(i => Scene.Text(board.GetChild(i), "Label")));
 		Assert.Equal(new[] { new Vector3(-460, 100, 0), new Vector3(20, 100, 0) }, new[] { board.GetChild(0).localPosition, board.GetChild(1).localPosition });
 	}
 
