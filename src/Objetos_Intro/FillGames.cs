@@ -45,6 +45,7 @@ public class FillGames : MonoBehaviour {
 			claquetas.transform.GetChild(0).gameObject.GetComponent<Game>().SetMaxRound(roundmax[2*AuxPos]);
 			claquetas.transform.GetChild(0).gameObject.GetComponent<Game>().SetRound(rounds[2*AuxPos]);
 			
+			claquetas.transform.GetChild(0).transform.FindChild("Posicionador/Estrella").gameObject.SetActive(true);
 			if(states[2*AuxPos]==0){
 				claquetas.transform.GetChild(0).transform.FindChild("Posicionador/Estrella").GetComponent<UISprite>().spriteName = "GoldenTicket";
 				claquetas.transform.GetChild(0).transform.FindChild("Posicionador/Estrella").GetComponent<UISprite>().MakePixelPerfect();
@@ -97,6 +98,7 @@ public class FillGames : MonoBehaviour {
 			claquetas.transform.GetChild(1).gameObject.GetComponent<Game>().SetMaxRound(roundmax[2*AuxPos+1]);
 			claquetas.transform.GetChild(1).gameObject.GetComponent<Game>().SetRound(rounds[2*AuxPos+1]);
 			
+			claquetas.transform.GetChild(1).transform.FindChild("Posicionador/Estrella").gameObject.SetActive(true);
 			if(states[2*AuxPos+1]==0){
 				claquetas.transform.GetChild(1).transform.FindChild("Posicionador/Estrella").GetComponent<UISprite>().spriteName = "GoldenTicket";
 				claquetas.transform.GetChild(1).transform.FindChild("Posicionador/Estrella").GetComponent<UISprite>().MakePixelPerfect();

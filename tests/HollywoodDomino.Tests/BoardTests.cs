@@ -139,10 +139,12 @@ public class BoardTests : HostTest
 		Assert.Equal(2, Sent("savemov", 5));
 	}
 
+	// a move in another game leaves this board's count of moves alone
 	[Fact]
 	public void AnothersTileIsLaidOnItsLine()
 	{
 		Waiting();
+		Scene.Answer("reload", Reload(1, "partida", GameId + 1, "tipo", 2, "ficha", 17, "fila", 1));
 		Scene.Answer("reload", Reload(1, "tipo", 2, "ficha", 39, "fila", 2));
 		Assert.Equal(new[] { 39, 5, Me }, new[] { Line(2).GetComponentInChildren<FichaSprite>().numFicha, Line(2).lastNum, Main.GetTurn() });
 		Assert.True(Shown("ButtonDraw"));
@@ -165,19 +167,21 @@ public class BoardTests : HostTest
 		}
 	}
 
-	// the lines marked for a tile, and whether Draw gives one; a double 8|8 makes line 2 mandatory
+	// the lines marked for a tile, and whether Draw gives one; a double 8|8 or a Double Stunt (47) on line 2 makes it
+	// mandatory, and after the Double Stunt any tile follows
 	[Theory]
-	[InlineData(new[] { 17 }, false, "1", false)]
-	[InlineData(new[] { 39 }, false, "13", false)]
-	[InlineData(new[] { 2 }, false, "", true)]
-	[InlineData(new[] { 17 }, true, "2", false)]
-	[InlineData(new[] { 6 }, true, "", true)]
-	[InlineData(new[] { 48, 6 }, false, "3", false)]
-	[InlineData(new[] { 48, 2 }, false, "", true)]
-	[InlineData(new[] { 47 }, false, "13", false)]
-	public void WhichLinesAcceptATile(int[] hand, bool doubleOnLine2, string marked, bool draws)
+	[InlineData(new[] { 17 }, 0, "1", false)]
+	[InlineData(new[] { 39 }, 0, "13", false)]
+	[InlineData(new[] { 2 }, 0, "", true)]
+	[InlineData(new[] { 17 }, 45, "2", false)]
+	[InlineData(new[] { 6 }, 45, "", true)]
+	[InlineData(new[] { 2 }, 47, "2", false)]
+	[InlineData(new[] { 48, 6 }, 0, "3", false)]
+	[InlineData(new[] { 48, 2 }, 0, "", true)]
+	[InlineData(new[] { 47 }, 0, "13", false)]
+	public void WhichLinesAcceptATile(int[] hand, int line2, string marked, bool draws)
 	{
-		Board(Me, hand, new int[0], doubleOnLine2 ? new[] { 45 } : new int[0]);
+		Board(Me, hand, new int[0], line2 > 0 ? new[] { line2 } : new int[0]);
 		Click("ButtonDraw");
 		Assert.Equal(draws ? 1 : 0, Sent("gettile"));
 		Assert.Equal(draws ? null : L("HD_WARN_DRAW"), PopUp());
@@ -223,6 +227,8 @@ public class BoardTests : HostTest
 			Assert.True(Last("gettile").GetBool("forced"));
 			Assert.Equal(1, Sent("savemov", 5));
 			Assert.Equal(L("HD_WARN_ULT_PEN"), PopUp());
+			Scene.Answer("gettile", Reload(0, "ficha", 24, "forced", true));
+			Assert.Equal(24, Hand(0));
 		}
 	}
 

@@ -55,6 +55,15 @@ public class ResultsTests : HostTest
 		Scene.Answer("loadroundinfo", Scene.Sfs("puntos", new[] { 3, 5 }, "length", 2, "name", "Bob"));
 		Transform r = GameObject.Find(Centro + "/Ronda").transform;
 		Assert.Equal(new[] { "5", "8", "Bob" }, new[] { Scene.Text(r, "Datos/ListaPuntos/Puntos2"), Scene.Text(r, "Datos/ListaPuntos/PuntosTot"), Scene.Text(r, "Cabeceras/Label") });
+		// its menu button hides it; the round opened next takes the next answer
+		GameObject menu = Scene.Child(r.gameObject, "Fondo/Menu");
+		menu.AddComponent<OnRoundInfoClick>();
+		Host.RunFrame();
+		menu.SendMessage("OnClick");
+		button.SendMessage("OnClick");
+		Host.Run(1f);
+		Scene.Answer("loadroundinfo", Scene.Sfs("puntos", new[] { 4, 6 }, "length", 2, "name", "Bob"));
+		Assert.Equal("10", Scene.Text(GameObject.Find(Centro + "/Ronda").transform, "Datos/ListaPuntos/PuntosTot"));
 	}
 
 	// players 1..N, past rounds (oldest first), the general table, player 1...; `asked`: the player or round

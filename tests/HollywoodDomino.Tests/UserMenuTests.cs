@@ -123,15 +123,18 @@ public class UserMenuTests : HostTest
 		Assert.Null(GameObject.Find(Arrows + "Der/1"));
 	}
 
-	// states 0 and 2: golden ticket, sponge; else the star only on your turn; the type gives the wheel
+	// states 0 and 2: golden ticket, sponge; else the star only on your turn; the type gives the wheel;
+	// a page redrawn after a click shows its new game's star, whatever it hid before
 	[Theory]
-	[InlineData(3, 0, "estrella_selector", true, "claqueta_part_priv")]
-	[InlineData(3, 1, "GoldenTicket", true, "claqueta_part_pub")]
-	[InlineData(4, 0, "esponjin", true, "claqueta_part_vip")]
-	[InlineData(4, 1, "estrella_selector", false, "claqueta_part_priv")]
-	public void TheStarAndTheWheelFollowTheGame(int page, int c, string star, bool starShown, string wheel)
+	[InlineData(0, 3, 0, "estrella_selector", true, "claqueta_part_priv")]
+	[InlineData(0, 3, 1, "GoldenTicket", true, "claqueta_part_pub")]
+	[InlineData(0, 4, 0, "esponjin", true, "claqueta_part_vip")]
+	[InlineData(0, 4, 1, "estrella_selector", false, "claqueta_part_priv")]
+	[InlineData(1, 1, 1, "GoldenTicket", true, "claqueta_part_pub")]
+	public void TheStarAndTheWheelFollowTheGame(int clicks, int page, int c, string star, bool starShown, string wheel)
 	{
 		Menu(6);
+		for (int i = 0; i < clicks; i++) { Click(Arrows + "Der/1"); Host.Run(1.2f); }
 		Transform estrella = Clap(page, c).Find("Posicionador/Estrella");
 		Assert.Equal(star, estrella.GetComponent<UISprite>().spriteName);
 		Assert.Equal(starShown, estrella.gameObject.activeSelf);
@@ -149,9 +152,31 @@ public class UserMenuTests : HostTest
 		Menu(games);
 		string arrow = Arrows + (dir == "left" ? "Der/1" : "Izq/1");
 		for (int i = 0; i < clicks; i++) { Click(arrow); Host.Run(1.2f); }
+		Assert.Equal(firstShown, Visible());
+	}
+
+	// the first game of the page in view
+	static int Visible()
+	{
 		Transform pos = Pages;
 		Transform visible = Enumerable.Range(0, 5).Select(pos.GetChild).Single(t => Mathf.Abs(t.localPosition.x + pos.localPosition.x) < 1f);
-		Assert.Equal(firstShown, visible.Find("Claquetas/Claqueta0").GetComponent<Game>().GetId());
+		return visible.Find("Claquetas/Claqueta0").GetComponent<Game>().GetId();
+	}
+
+	// a swipe moves the pages one page, as the arrow of its way does; both arrows still move them after it
+	[Fact]
+	public void SwipesMoveThePagesAndLeaveBothArrowsWorking()
+	{
+		Menu(6);
+		Host.RunFrame();
+		foreach (var (swipe, arrow, shown) in new[] { (FingerGestures.SwipeDirection.LEFT, "Der", 5), (FingerGestures.SwipeDirection.RIGHT, "Izq", 1) })
+		{
+			FingerGestures.RaiseSwipe(new Vector2(swipe == FingerGestures.SwipeDirection.LEFT ? 1400f : 100f, 1200f), swipe, 1f);
+			Host.Run(1.2f);
+			Click(Arrows + arrow + "/1");
+			Host.Run(1.2f);
+			Assert.Equal(shown, Visible());
+		}
 	}
 
 	// the first start shows Ayuda1; the arrows go round Ayuda1 to Ayuda8

@@ -539,9 +539,9 @@ public class SmartFoxConnection : MonoBehaviour
 			//Reload game
 			if(type == 1){
 				if(Application.loadedLevelName == "game"){
-					GameObject.Find("Main").GetComponent<Game>().AddMoveNum();
 					//Mirar si se carga en esta mesa
 					if(idpartida == GameObject.Find("Main").GetComponent<Game>().GetId()){
+						GameObject.Find("Main").GetComponent<Game>().AddMoveNum();
 						int movNum = dataObj.GetInt("movNum");
 						if(movNum == GameObject.Find("Main").GetComponent<Game>().GetMoveNum()){
 							//Sonar campana

@@ -37,11 +37,11 @@ public class OnArrowClick : MonoBehaviour {
 		if(waitingFormove && startPos.y<panelSupTop*(Screen.height/2048f) && startPos.y>panelSupBot*(Screen.height/2048f)){
 			panel = GameObject.Find("UI UserMenu/Camera/Anchor/Panel/YourTurn/Posicionador");
 			//dependeing of the touchX position and swipe we need move in one direction or the other
-			if(startPos.x < panelLeft*(Screen.width/1536f) && direction == FingerGestures.SwipeDirection.RIGHT){ //left arrow
+			if(dir.Equals("right") && startPos.x < panelLeft*(Screen.width/1536f) && direction == FingerGestures.SwipeDirection.RIGHT){ //left arrow
 				waitingFormove = false;
 				iTween.MoveBy(panel, iTween.Hash("x", 1080*NGUITools.FindCameraForLayer(0).transform.parent.localScale.x, "space", Space.Self, "onCompleteTarget", this.gameObject, "onCompleteParams", direction, "onComplete", "NextMove", "time", 1.0f)); //load the messed panel
 			}
-			else if(startPos.x > panelRight*(Screen.width/1536f) && direction == FingerGestures.SwipeDirection.LEFT){ //Right arrow
+			else if(dir.Equals("left") && startPos.x > panelRight*(Screen.width/1536f) && direction == FingerGestures.SwipeDirection.LEFT){ //Right arrow
 				waitingFormove = false;
 				iTween.MoveBy(panel, iTween.Hash("x", -1080*NGUITools.FindCameraForLayer(0).transform.parent.localScale.x, "space", Space.Self, "onCompleteTarget", this.gameObject, "onCompleteParams", direction, "onComplete", "NextMove", "time", 1.0f)); //load the messed panel
 			}

@@ -299,7 +299,7 @@ public class OnPlayClick : MonoBehaviour
 			// Y eliminamos la última para completar el desplazamiento
 			Transform test = container.transform.FindChild("pos"+(container.transform.childCount - 1));
 			test.parent = PoolManager.Pools["FichasMano"].transform;
-			PoolManager.Pools["FichasMano"].Despawn(test);
+			Destroy(test.gameObject);
 		}
 		NGUITools.MarkParentAsChanged(container);
 		NGUITools.FindInParents<UIPanel>(container).alpha = 0.99f;

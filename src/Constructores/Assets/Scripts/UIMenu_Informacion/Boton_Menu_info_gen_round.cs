@@ -14,5 +14,6 @@ public class OnRoundInfoClick : MonoBehaviour
 	{
 		info.SetActive (true);
 		transform.parent.parent.gameObject.SetActive (false);
+		transform.parent.parent.name = "roundV";
 	}
 }

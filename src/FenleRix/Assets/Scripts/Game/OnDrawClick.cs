@@ -53,7 +53,7 @@ public class OnDrawClick : MonoBehaviour {
 				Fila fila = (Fila)list[i];
 				for (int j=0;j<fichas.childCount;j++){
 					if (fichas.GetChild (j).childCount > 0) {
-						if (fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaAbajo() || fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaArriba()) {
+						if (fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaAbajo() || fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaArriba() || fila.lastNum == -1) {
 							if(fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFicha() != Constants.BlockBusterNumber){
 								//Encontrado algún movimiento
 								return false;
@@ -74,7 +74,7 @@ public class OnDrawClick : MonoBehaviour {
 				if (fila.owner == PlayerPrefs.GetInt ("playId") || fila.owner == 0 || fila.open) { //Si es mía, o es vacía...
 					for (int j=0;j<fichas.childCount;j++){
 						if (fichas.GetChild (j).childCount > 0) {
-							if (fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaAbajo() || fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaArriba()) {
+							if (fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaAbajo() || fila.lastNum == fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFichaArriba() || fila.lastNum == -1) {
 								return false;
 							}
 							if (fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFicha() > Constants.ticketNumber && fichas.GetChild (j).GetChild (0).GetComponent<FichaSprite> ().GetNumFicha() < Constants.BlockBusterNumber){
