@@ -108,7 +108,7 @@ public class OnDateSelectClick : MonoBehaviour {
         int days = 0;
         int day = System.Int32.Parse(date.Substring(8, 2));
         int hour = System.Int32.Parse(date.Substring(11, 2));
-        days = System.DateTime.Now.Day - day;
+        days = (System.DateTime.Now.Date - new System.DateTime(System.Int32.Parse(date.Substring(0, 4)), System.Int32.Parse(date.Substring(5, 2)), day)).Days;
         if (days < 0)
         {
             days += 30;

@@ -124,6 +124,20 @@ public class BoardTests : HostTest
 		Assert.Equal(before, piece.rotation.eulerAngles.z, 2);
 	}
 
+	// held at the right edge, a tile lets each next tile spring back into the slot before it
+	[Fact]
+	public void ATileHeldAtTheRightEdgeLetsTheOthersSpringIntoPlace()
+	{
+		Board(Me, new[] { 17, 1, 2, 6 });
+		GameObject tile = GameObject.Find("Ficha_0");
+		tile.SendMessage("OnPress", true);
+		Host.RunFrame();
+		tile.SendMessage("OnDrag", new Vector2(1350f, 0f));
+		Host.Run(2f);
+		Assert.Equal(new[] { "Ficha_1", "Ficha_2", "Ficha_3" }, Enumerable.Range(0, 3).Select(i => GameObject.Find("Tiles/pos" + i).transform.GetChild(0))
+			.Where(t => t.localPosition == Vector3.zero).Select(t => t.name));
+	}
+
 	[Fact]
 	public void DrawLastTakeAndPass()
 	{

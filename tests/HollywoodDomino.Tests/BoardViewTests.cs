@@ -61,7 +61,7 @@ public class BoardViewTests : HostTest
 		Assert.Equal(new object[] { true, 120f, 0.14f }, new object[] { tiles.gameObject.activeSelf, bar.localScale.y, camera.rect.y });
 	}
 
-	// 12 tiles of 161 on a 1536-wide screen: 532 to scroll
+	// 12 tiles of 161 on a 1536-wide, 2048-high screen: 484 to scroll
 	[Fact]
 	public void TheHandsSliderScrollsTheTilesAndFollowsThem()
 	{
@@ -74,8 +74,8 @@ public class BoardViewTests : HostTest
 		Host.RunFrame();
 		Assert.True(panel.widgetsAreStatic);
 		slider.sliderValue = 0.5f;
-		Assert.Equal(new object[] { -266f, false }, new object[] { tiles.localPosition.x, panel.widgetsAreStatic });
-		tiles.localPosition = new Vector3(-133, 0, 0);
+		Assert.Equal(new object[] { -242f, false }, new object[] { tiles.localPosition.x, panel.widgetsAreStatic });
+		tiles.localPosition = new Vector3(-121, 0, 0);
 		Host.RunFrame();
 		Assert.Equal(0.75f, slider.sliderValue);
 	}

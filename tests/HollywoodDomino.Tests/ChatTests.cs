@@ -46,6 +46,8 @@ public class ChatTests : HostTest
 		Assert.Equal(new[] { "FraseDerecha(Clone) Hi", "FraseIzquierda(Clone) Bob:\nHello" }, new[] { Said(0, out mine), Said(1, out theirs) });
 		Assert.Equal(new Vector3(-20, 865, 0), mine.Find("Offset").localPosition);
 		Assert.Equal(20, theirs.Find("Offset").localPosition.x);
+		for (int i = 0; i < 2; i++) FingerGestures.RaiseDragMove(Vector2.zero, new Vector2(0, -10));
+		Assert.Equal(-40, mine.parent.localPosition.y);
 
 		UIInput input = GameObject.Find(Chat + "Input").GetComponent<UIInput>();
 		input.text = "Bye";

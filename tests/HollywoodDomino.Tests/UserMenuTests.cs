@@ -10,15 +10,14 @@ public class UserMenuTests : HostTest
 	const string P = "UI UserMenu/Camera/Anchor/Panel/", Friends = P + "FiltroNombre/Posicionador/Amigos",
 		Show = P + "YourTurn/Desplegador/Boton", Arrows = P + "YourTurn/Flechas/Flecha_";
 	const int Me = 7;
-	static readonly int[] Ages = { 0, 2, 5, 10, 20, 1, 0, 0 }, Rounds = { 2, 3, 4, 1, 2, 3, 4, 1 }, Max = { 5, 5, 5, 5, 5, 5, 5, 5 },
+	static readonly int[] Ages = { 0, 2, 5, 10, 61, 1, 0, 0 }, Rounds = { 2, 3, 4, 1, 2, 3, 4, 1 }, Max = { 5, 5, 5, 5, 5, 5, 5, 5 },
 		Tiles = { 11, 12, 13, 14, 15, 16, 17, 18 }, Turns = { Me, 3, Me, 3, Me, 3, Me, 3 }, Types = { 1, 2, 3, 1, 2, 3, 1, 2 },
 		NumPla = { 2, 3, 4, 5, 6, 8, 2, 2 }, Levels = { 0, 3, 5, 7, 5, 3, 5, 5 }, States = { 1, 0, 2, 1, 1, 1, 1, 1 };
 
-	// the date of a game `age` days old, in the 30-day months that the date filter counts
+	// the date of a game `age` days old
 	static string Day(int age)
 	{
-		int day = System.DateTime.Now.Day - age;
-		return "2024-05-" + (day > 0 ? day : day + 30).ToString("00");
+		return System.DateTime.Now.AddDays(-age).ToString("yyyy-MM-dd");
 	}
 
 	// the userMenu scene: five pages of two clapperboards, the arrows, the filter panels (hidden), the friends board
@@ -243,7 +242,7 @@ public class UserMenuTests : HostTest
 		Assert.Equal(shown, Shown());
 	}
 
-	// stops: any date, under 7, under 3, under 1 day old (games 0, 2, 5, 10, 20, 1 days old)
+	// stops: any date, under 7, under 3, under 1 day old (games 0, 2, 5, 10, 61, 1 days old)
 	[Theory]
 	[InlineData(0f, 1, 2, 3, 4, 5, 6)]
 	[InlineData(1f / 3, 1, 2, 3, 6)]

@@ -452,6 +452,8 @@ public class OnTileClick : MonoBehaviour
 						if(transform.position.x > emptySlot3.position.x + (betweenTilesPixels + initialTileSize/2)/1024)
 						{
 							emptySlot.parent = emptySlot3;
+							StopCoroutine("StartSpringPosition");
+							StartCoroutine("StartSpringPosition", emptySlot);
 						}
 					}
 				}

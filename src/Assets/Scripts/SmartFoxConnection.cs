@@ -102,6 +102,7 @@ public class SmartFoxConnection : MonoBehaviour
 	
 	void CheckConnectionStatus(){
 		if(!sfs.IsConnected){
+			StopCoroutine("ReconectUntilSuccess");
 			StartCoroutine("ReconectUntilSuccess");
 		}
 	}
@@ -191,6 +192,7 @@ public class SmartFoxConnection : MonoBehaviour
 		// A debug statement showing that the connection was lost. This may as well be called as a result
         // of application exiting because it internally handles disconnection.
         Debug.Log("********************************************************************************************************* *******Connection Lost");
+		StopCoroutine("ReconectUntilSuccess");
 		StartCoroutine("ReconectUntilSuccess");
 	}
 	

@@ -12,7 +12,7 @@ public class ScrollFichas : MonoBehaviour {
 	
 	private void Start()
 	{
-		screenProportion = Screen.height / Screen.width;
+		screenProportion = (float)Screen.height / (float)Screen.width;
 		rescaleProportion = 2048f / Screen.height;
 		panelFichas = transform.parent.FindChild("Tiles");
 		initX = 32f*(-2.25f*screenProportion+5f);

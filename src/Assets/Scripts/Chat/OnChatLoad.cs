@@ -115,7 +115,7 @@ public class OnChatLoad : MonoBehaviour {
 		if(transform.localPosition.y + 2*delta.y< 0){
 
 
-			panel.localPosition = new Vector3(this.transform.localPosition.x , this.transform.localPosition.y + (delta.y * 2), this.transform.localPosition.z);
+			panel.localPosition = new Vector3(panel.localPosition.x , panel.localPosition.y + (delta.y * 2), panel.localPosition.z);
 		}
 	} 
 	void OnDestroy()

@@ -23,7 +23,7 @@ public class CameraMove : MonoBehaviour {
 		FingerGestures.OnPinchMove +=   new FingerGestures.PinchMoveEventHandler(MyOnPinchMove);
 		FingerGestures.OnDoubleTap +=   new FingerGestures.TapEventHandler(MyDoubleTap);
 		rescaleProportion=2048.0f/Screen.height;
-		screenProportion=Screen.height/Screen.width;
+		screenProportion=(float)Screen.height/(float)Screen.width;
 
 		panelFichas = GameObject.Find("UI Fichas/Camera/Anchor/Panel").transform.FindChild("Tiles");
 	}

@@ -14,6 +14,8 @@ public class OnFacebookIconClick : MonoBehaviour {
 	void OnClick ()
 	{
 		GameObject.Find ("Player").GetComponent<PlayerInfo>().SetIsLoading(true);
+		FacebookManager.sessionOpenedEvent -= sessionOpenedEvent;
+		FacebookManager.loginFailedEvent -= loginFailedEvent;
 		FacebookManager.sessionOpenedEvent += sessionOpenedEvent;
 		FacebookManager.loginFailedEvent += loginFailedEvent;
 		FacebookAndroid.loginWithReadPermissions(new string[] { "email" }); //Linkin with email 

@@ -95,6 +95,8 @@ public class OnHistorialLoad : MonoBehaviour
                 else
                     go.transform.FindChild("Texto").GetComponent<UILabel>().text = name + " " + Language.Get("HD_HIST_MES" + type) + " " + FichaSprite.GetNumArriba(valor) + "|" + FichaSprite.GetNumAbajo(valor);
             }
+            else if (type == 6)
+                go.transform.FindChild("Texto").GetComponent<UILabel>().text = Language.Get("HD_HIST_MES" + type) + " " + name;
             else
                 go.transform.FindChild("Texto").GetComponent<UILabel>().text = name + " " + Language.Get("HD_HIST_MES" + type);
             go.transform.FindChild("Tiles").GetComponent<UILabel>().text = "RT." + gam.GetDisplayByNum(i).Substring(gam.GetDisplayByNum(i).IndexOf("[") + 1, gam.GetDisplayByNum(i).IndexOf("]") - gam.GetDisplayByNum(i).IndexOf("[") - 1);
