@@ -349,7 +349,7 @@ public class SmartFoxConnection : MonoBehaviour
 				ISFSObject objvolver = new SFSObject();
 				objvolver.PutInt("partida", GameObject.Find("Main").GetComponent<Game>().GetId());
 				objvolver.PutInt("usuario", PlayerPrefs.GetInt("playId"));
-				objvolver.PutInt("tipo", 5);
+				objvolver.PutInt("tipo", (int)Constants.SkipType.pass);
 				objvolver.PutInt("ficha", 0);
 				objvolver.PutInt("fila", 0);
 				GameObject.Find("SFSConnection").GetComponent<SmartFoxConnection>().getSmartFox().Send(new ExtensionRequest("savemov", objvolver));
@@ -589,7 +589,7 @@ public class SmartFoxConnection : MonoBehaviour
 									go.tag = "Untagged";
 								}
 							}
-							else if(typeMov == 5){
+							else if(typeMov == (int)Constants.SkipType.pass){
 								int doubcont = dataObj.GetInt("doubCont");
 								bool setdoubleopen = dataObj.GetBool("setdoubleopen");
 								if(doubcont == 0 || setdoubleopen){

@@ -98,7 +98,7 @@ public class OnPlayClick : MonoBehaviour
 				ISFSObject obj2 = new SFSObject();
 				obj2.PutInt("partida", partida);
 				obj2.PutInt("usuario", PlayerPrefs.GetInt("playId"));
-				obj2.PutInt("tipo", 5);
+				obj2.PutInt("tipo", (int)Constants.SkipType.pass);
 				obj2.PutInt("ficha", 0);
 				obj2.PutInt("fila", 0);
 				GameObject.Find("SFSConnection").GetComponent<SmartFoxConnection>().getSmartFox().Send( new ExtensionRequest( "savemov", obj2 ) );

@@ -15,7 +15,7 @@ public class OnEyeClick : MonoBehaviour {
 
 	void Start () {
 		state = State.None;
-		numPla = 5;
+		numPla = Constants.MaxNumberOfPlayers;
 
 		clicked = false;
 	}
