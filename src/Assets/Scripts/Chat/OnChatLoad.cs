@@ -24,11 +24,10 @@ public class OnChatLoad : MonoBehaviour {
 		//Get the limit in x position of a long text
 		this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth = (int)(0.84615386f * this.transform.parent.FindChild("Cuadro Rayas/Sprite (cuadrado_blanco)").localScale.x);
 
-		GameObject caca = GameObject.Find("Player");
-		Game o = (Game)caca.GetComponent("Game");
+		Game game = (Game)GameObject.Find("Player").GetComponent("Game");
 		SmartFoxConnection connection = (SmartFoxConnection) GameObject.Find("SFSConnection").GetComponent("SmartFoxConnection");
 		Sfs2X.Entities.Data.ISFSObject inObj = new Sfs2X.Entities.Data.SFSObject ();
-		inObj.PutInt("game", o.GetId());
+		inObj.PutInt("game", game.GetId());
 		connection.getSmartFox ().Send (new Sfs2X.Requests.ExtensionRequest ("loadmessages", inObj));
 		FingerGestures.OnDragMove += MyOnDragMove;
 	
@@ -45,14 +44,14 @@ public class OnChatLoad : MonoBehaviour {
 
 			go.GetComponent<UIAnchor>().widgetContainer = this.transform.parent.FindChild("Cuadro Rayas/Sprite (cuadrado_blanco)").GetComponent<UIWidget>();
 
-			((Transform)go.transform.FindChild("Offset/Posicionador/Texto/Label")).GetComponent<UILabel>().text = ((UIInput)GetComponent<UIInput>()).text;
+			go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().text = GetComponent<UIInput>().text;
 
 			go.transform.FindChild("Offset").localPosition = new Vector3(-20, 865 - accumulatePos, 0);
 
 			Vector3 size = NGUIMath.CalculateRelativeWidgetBounds(go.transform.FindChild("Offset/Posicionador")).size;
 			if (size.x >= this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth)
 			{
-				go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().lineWidth = (int)this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth;
+				go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().lineWidth = this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth;
 				size = NGUIMath.CalculateRelativeWidgetBounds(go.transform.FindChild("Offset/Posicionador")).size;
 			}
 
@@ -63,15 +62,14 @@ public class OnChatLoad : MonoBehaviour {
 
 
 			//Reset UIInput
-			((Transform)transform).GetComponent<UIInput>().text = string.Empty;
+			transform.GetComponent<UIInput>().text = string.Empty;
 			cont++;
 
-			GameObject caca = GameObject.Find("Player");
-			Game o = (Game)caca.GetComponent("Game");
+			Game game = (Game)GameObject.Find("Player").GetComponent("Game");
 			SmartFoxConnection connection = (SmartFoxConnection)GameObject.Find("SFSConnection").GetComponent("SmartFoxConnection");
 			Sfs2X.Entities.Data.ISFSObject inObj = new Sfs2X.Entities.Data.SFSObject();
 			inObj.PutInt("player", PlayerPrefs.GetInt("playId"));
-			inObj.PutInt("game", o.GetId());
+			inObj.PutInt("game", game.GetId());
 			inObj.PutUtfString("text", go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().text);
 			connection.getSmartFox().Send(new Sfs2X.Requests.ExtensionRequest("savemessage", inObj));
 		}
@@ -95,7 +93,7 @@ public class OnChatLoad : MonoBehaviour {
 
 			Vector3 size = NGUIMath.CalculateRelativeWidgetBounds(go.transform.FindChild("Offset/Posicionador")).size;
 			if(size.x >= this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth){
-				go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().lineWidth = (int)this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth;
+				go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().lineWidth = this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth;
 				size = NGUIMath.CalculateRelativeWidgetBounds(go.transform.FindChild("Offset/Posicionador")).size;
 			}
 
@@ -106,7 +104,7 @@ public class OnChatLoad : MonoBehaviour {
 
 
 			//Reset UIInput
-			((Transform) transform).GetComponent<UIInput>().text = string.Empty;
+			transform.GetComponent<UIInput>().text = string.Empty;
 			cont++;
 		}
 	}
@@ -132,7 +130,7 @@ public class OnChatLoad : MonoBehaviour {
 
 		Vector3 size = NGUIMath.CalculateRelativeWidgetBounds(go.transform.FindChild("Offset/Posicionador")).size;
 		if(size.x >= this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth){
-			go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().lineWidth = (int)this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth;
+			go.transform.FindChild("Offset/Posicionador/Texto/Label").GetComponent<UILabel>().lineWidth = this.transform.FindChild("Label").GetComponent<UILabel>().lineWidth;
 			size = NGUIMath.CalculateRelativeWidgetBounds(go.transform.FindChild("Offset/Posicionador")).size;
 		}
 		
