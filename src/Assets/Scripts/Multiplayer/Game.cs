@@ -87,8 +87,8 @@ public class Game : MonoBehaviour {
 		return this.idPartida;
 	}
 
-	public void SetDoubleCount(int id){
-		this.doubleCount = id;
+	public void SetDoubleCount(int count){
+		this.doubleCount = count;
 	}
 	
 	public void AddDoubleCount(){
@@ -99,8 +99,8 @@ public class Game : MonoBehaviour {
 		return this.doubleCount;
 	}
 
-	public void SetMoveNum(int id){
-		this.movNum = id;
+	public void SetMoveNum(int num){
+		this.movNum = num;
 	}
 
 	public void AddMoveNum(){
@@ -111,24 +111,24 @@ public class Game : MonoBehaviour {
 		return this.movNum;
 	}
 
-	public void SetMaxRound(int id){
-	this.maxround = id;
+	public void SetMaxRound(int maxRound){
+	this.maxround = maxRound;
 	}
 
 	public int GetMaxRound(){
 		return this.maxround;
 	}
 
-	public void SetRound(int id){
-		this.round = id;
+	public void SetRound(int round){
+		this.round = round;
 	}
 
 	public int GetRound(){
 		return this.round;
 	}
 
-	public void SetName(string id){
-		this.name = id;
+	public void SetName(string name){
+		this.name = name;
 	}
 
 	public string GetName(){
