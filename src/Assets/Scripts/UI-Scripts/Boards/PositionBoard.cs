@@ -83,43 +83,43 @@ public class PositionBoard : MonoBehaviour {
 	
 	//WE search for the furthest panel at the right
 	public GameObject getPanelAtTheRight(){
-		GameObject tmx = transform.GetChild(0).gameObject;
+		GameObject rightmost = transform.GetChild(0).gameObject;
 		for(int i=1; i<transform.childCount; i++){
-			if(tmx.transform.localPosition.x<transform.GetChild(i).localPosition.x){
-				tmx = transform.GetChild(i).gameObject;
+			if(rightmost.transform.localPosition.x<transform.GetChild(i).localPosition.x){
+				rightmost = transform.GetChild(i).gameObject;
 			}
 		}
-		return tmx;
+		return rightmost;
 	}
 	//WE search for the furthest panel at the left
 	public GameObject getPanelAtTheLeft(){
-		GameObject tmx = transform.GetChild(0).gameObject;
+		GameObject leftmost = transform.GetChild(0).gameObject;
 		for(int i=1; i<transform.childCount; i++){
-			if(tmx.transform.localPosition.x>transform.GetChild(i).localPosition.x){
-				tmx = transform.GetChild(i).gameObject;
+			if(leftmost.transform.localPosition.x>transform.GetChild(i).localPosition.x){
+				leftmost = transform.GetChild(i).gameObject;
 			}
 		}
-		return tmx;
+		return leftmost;
 	}
 	
 	//WE search for the position of the furthest panel at the right
 	public float gelPosOfPanelRight(){
-		float tmx = transform.GetChild(0).localPosition.x;
+		float rightmostX = transform.GetChild(0).localPosition.x;
 		for(int i=1; i<transform.childCount; i++){
-			if(tmx<transform.GetChild(i).localPosition.x){
-				tmx = transform.GetChild(i).localPosition.x;
+			if(rightmostX<transform.GetChild(i).localPosition.x){
+				rightmostX = transform.GetChild(i).localPosition.x;
 			}
 		}
-		return tmx;
+		return rightmostX;
 	}
 	//WE search for the position of the furthest panel at the left
 	public float gelPosOfPanelLeft(){
-		float tmx = transform.GetChild(0).localPosition.x;
+		float leftmostX = transform.GetChild(0).localPosition.x;
 		for(int i=1; i<transform.childCount; i++){
-			if(tmx>transform.GetChild(i).localPosition.x){
-				tmx = transform.GetChild(i).localPosition.x;
+			if(leftmostX>transform.GetChild(i).localPosition.x){
+				leftmostX = transform.GetChild(i).localPosition.x;
 			}
 		}
-		return tmx;
+		return leftmostX;
 	}
 }
