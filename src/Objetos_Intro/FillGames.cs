@@ -33,8 +33,7 @@ public class FillGames : MonoBehaviour {
 		if(ids.Length>0){
 			claquetas.transform.GetChild (0).gameObject.SetActive (true);
 			claquetas.transform.GetChild(0).transform.FindChild("Posicionador/Titulo/Title").GetComponent<UILabel>().text = names[2*AuxPos];
-			string aux = date[2*AuxPos];
-			claquetas.transform.GetChild(0).transform.FindChild("Posicionador/Date").GetComponent<UILabel>().text = aux.Substring(0,10);
+			claquetas.transform.GetChild(0).transform.FindChild("Posicionador/Date").GetComponent<UILabel>().text = date[2*AuxPos].Substring(0,10);
 			claquetas.transform.GetChild(0).transform.FindChild("Posicionador/Rounds").GetComponent<UILabel>().text ="ROUND " + rounds[2*AuxPos] + "/"+ roundmax[2*AuxPos];
 			claquetas.transform.GetChild(0).transform.FindChild("Posicionador/RemTiles").GetComponent<UILabel>().text = "" + remTiles[2*AuxPos];
 			
@@ -86,8 +85,7 @@ public class FillGames : MonoBehaviour {
 			
 			claquetas.transform.GetChild(1).transform.FindChild("Posicionador/Titulo/Title").GetComponent<UILabel>().text = names[2*AuxPos+1];
 
-			string aux = date[2*AuxPos+1];
-			claquetas.transform.GetChild(1).transform.FindChild("Posicionador/Date").GetComponent<UILabel>().text = aux.Substring(0,10);
+			claquetas.transform.GetChild(1).transform.FindChild("Posicionador/Date").GetComponent<UILabel>().text = date[2*AuxPos+1].Substring(0,10);
 			claquetas.transform.GetChild(1).transform.FindChild("Posicionador/Rounds").GetComponent<UILabel>().text ="ROUND " + rounds[2*AuxPos+1] + "/"+ roundmax[2*AuxPos+1];
 			claquetas.transform.GetChild(1).transform.FindChild("Posicionador/RemTiles").GetComponent<UILabel>().text = "" + remTiles[2*AuxPos+1];
 			

@@ -30,7 +30,7 @@ public class OnEnterByFaceClick : MonoBehaviour {
 			Debug.Log(result);
 			var dict = (Dictionary<string, object>)result;
 			foreach (KeyValuePair<string,object> pair in dict) {
-				if(pair.Key.ToString().Equals("email")) {
+				if(pair.Key.Equals("email")) {
 					string mail = pair.Value.ToString();
 					StartCoroutine("CreateNewPlayer", mail);
 				}

@@ -56,7 +56,6 @@ public class EncenderCuadraditosFicha : MonoBehaviour {
 		{
 			this.currentFrame = (this.currentFrame + this.FRAME_RATE * Time.deltaTime) % 100;
 
-			float red = this.mWidget.color.r;
 			float currentColor =   (this.currentFrame < this.FRAME_RATE/2)  ?
 				((this.FRAME_RATE/2f - this.currentFrame) / (this.FRAME_RATE/2f)) : (this.currentFrame % (this.FRAME_RATE/2)) / (this.FRAME_RATE/2f);
 			float scaledCurrentColor = 1 - (((256f - this.MIN_COLOR)  / 256) * (1-currentColor));
