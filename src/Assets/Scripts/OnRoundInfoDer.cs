@@ -3,7 +3,7 @@ using System.Collections;
 
 public class OnRoundInfoDer : MonoBehaviour {
 		private GameObject ronda;
-		private GameObject ronda2;
+		private GameObject roundinfo;
 		private GameObject general;
 		private GameObject container;
 
@@ -14,7 +14,7 @@ public class OnRoundInfoDer : MonoBehaviour {
 		void Start () {
 				ronda = (GameObject)Resources.Load("Ronda");
 				general = (GameObject)Resources.Load("General");
-				ronda2 = (GameObject)Resources.Load("PrevRound");
+				roundinfo = (GameObject)Resources.Load("PrevRound");
 				container = GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabMenuInformacion/PosicionadorCentro/Centro").gameObject;
 		}
 		
@@ -51,7 +51,7 @@ public class OnRoundInfoDer : MonoBehaviour {
 						if (GameObject.Find("Main").GetComponent<Game>().GetRound() > 1)
 						{
 								transform.parent.parent.parent.name = "roundV";
-								go = NGUITools.AddChild (container, ronda2);
+								go = NGUITools.AddChild (container, roundinfo);
 								go.name = "EndRonda";
 								
 								go.transform.FindChild ("Fondo/Base").GetComponent<OnRoundInfoClose>().isEnd = transform.parent.parent.parent.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isEnd;

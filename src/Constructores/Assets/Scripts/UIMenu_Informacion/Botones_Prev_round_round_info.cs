@@ -7,7 +7,7 @@ using Sfs2X.Requests;
 public class OnPrevRoundInfoIzq : MonoBehaviour 
 {
 	private GameObject ronda;
-	private GameObject ronda2;
+	private GameObject rondaActual;
 	private GameObject general;
 	private GameObject container;
 	private GameObject go;
@@ -16,7 +16,7 @@ public class OnPrevRoundInfoIzq : MonoBehaviour
 	void Start () 
 	{
 		ronda = (GameObject) Resources.Load ("PrevRound");
-		ronda2 = (GameObject) Resources.Load ("Ronda");
+		rondaActual = (GameObject) Resources.Load ("Ronda");
 		container = GameObject.Find ("UI Board/Camera/Anchor/PanelNotifications/PrefabMenuInformacion/PosicionadorCentro/Centro").gameObject;
 	}
 	
@@ -43,7 +43,7 @@ public class OnPrevRoundInfoIzq : MonoBehaviour
 		else
 		{
 			transform.parent.parent.parent.name = "roundV";
-			go = NGUITools.AddChild (container, ronda2);
+			go = NGUITools.AddChild (container, rondaActual);
 			go.name = "Ronda";
 			go.transform.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isEnd = transform.parent.parent.parent.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isEnd;
 			go.transform.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isGameOver = transform.parent.parent.parent.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isGameOver;

@@ -7,13 +7,13 @@ public class OnGeneralInfoIzq : MonoBehaviour
     private GameObject container;
     private GameObject go;
     private GameObject roundinfo;
-    private GameObject ronda2;
+    private GameObject ronda;
 
     // Use this for initialization
     void Start()
     {
         roundinfo = (GameObject)Resources.Load("PrevRound");
-        ronda2 = (GameObject)Resources.Load("Ronda");
+        ronda = (GameObject)Resources.Load("Ronda");
         container = GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabMenuInformacion/PosicionadorCentro/Centro");
 
     }
@@ -44,7 +44,7 @@ public class OnGeneralInfoIzq : MonoBehaviour
 		
 		else {
 			this.transform.parent.parent.parent.gameObject.name = "roundV";
-			go = NGUITools.AddChild(container, ronda2);
+			go = NGUITools.AddChild(container, ronda);
 			go.name = "Ronda";
 			go.transform.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isEnd =this.transform.parent.parent.parent.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isEnd;
 			go.transform.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isGameOver = this.transform.parent.parent.parent.FindChild("Fondo/Base").GetComponent<OnRoundInfoClose>().isGameOver;
