@@ -65,15 +65,15 @@ public class OnPlayClick : MonoBehaviour
 		{
 			if(GameObject.Find("Main").GetComponent<Game>().getPlayerById(PlayerPrefs.GetInt("playId")).isLastCalled () || lastTileIsTicket())
 			{
-				ISFSObject put0 = new SFSObject();
-				put0.PutInt("partida", partida);
-				put0.PutInt("maxRound", game.GetMaxRound());
-				put0.PutInt("Round", game.GetRound());
-				put0.PutInt("ender", PlayerPrefs.GetInt("playId"));
-				put0.PutUtfString("message", Language.Get("HD_PUSH_END_MES"));
-				put0.PutUtfString("title", Language.Get("HD_PUSH_END_TITL"));
-				put0.PutUtfString("subtitle", Language.Get("HD_PUSH_END_SUB"));
-				GameObject.Find("SFSConnection").GetComponent<SmartFoxConnection>().getSmartFox().Send( new ExtensionRequest( "roundend", put0 ) );
+				ISFSObject roundEndData = new SFSObject();
+				roundEndData.PutInt("partida", partida);
+				roundEndData.PutInt("maxRound", game.GetMaxRound());
+				roundEndData.PutInt("Round", game.GetRound());
+				roundEndData.PutInt("ender", PlayerPrefs.GetInt("playId"));
+				roundEndData.PutUtfString("message", Language.Get("HD_PUSH_END_MES"));
+				roundEndData.PutUtfString("title", Language.Get("HD_PUSH_END_TITL"));
+				roundEndData.PutUtfString("subtitle", Language.Get("HD_PUSH_END_SUB"));
+				GameObject.Find("SFSConnection").GetComponent<SmartFoxConnection>().getSmartFox().Send( new ExtensionRequest( "roundend", roundEndData ) );
 				game.setDrawed(false);
 				GameObject.Find ("UI GameMenu/Camera/Anchor/Pestagnas/Pestagna_inferior/1stButton").GetComponent<ButtonManager>().ChangeButton(3);
 			} 
@@ -192,8 +192,8 @@ public class OnPlayClick : MonoBehaviour
 				{
 					Destroy (GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion").transform.GetChild(0).gameObject);
 				}
-				GameObject pop12 = NGUITools.AddChild(GameObject.Find ("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion"), (GameObject) Resources.Load ("PopUpMessage"));
-				pop12.GetComponent<PopUpConfiguration>().ShowPopUp (1, Language.Get("HD_WARN_DOBLE"), string.Empty);
+				GameObject pop1 = NGUITools.AddChild(GameObject.Find ("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion"), (GameObject) Resources.Load ("PopUpMessage"));
+				pop1.GetComponent<PopUpConfiguration>().ShowPopUp (1, Language.Get("HD_WARN_DOBLE"), string.Empty);
 			}
 			// Doble
 			else
@@ -221,8 +221,7 @@ public class OnPlayClick : MonoBehaviour
 		GameObject.Find ("Main").GetComponent<Main>().SetTurnedTile(false);
 
 		// Y ordenamos al tablero que redibuje las disponibilidades una vez que ya tenemos información del movimiento
-		TilesDrawer d = GameObject.Find ("Main").GetComponent<TilesDrawer>();
-		d.RedrawDisponibility();
+		GameObject.Find ("Main").GetComponent<TilesDrawer>().RedrawDisponibility();
 	}
 	
 	private bool LastTileHasBeenPlaced()
@@ -297,9 +296,9 @@ public class OnPlayClick : MonoBehaviour
 			}
 			
 			// Y eliminamos la última para completar el desplazamiento
-			Transform test = container.transform.FindChild("pos"+(container.transform.childCount - 1));
-			test.parent = PoolManager.Pools["FichasMano"].transform;
-			Destroy(test.gameObject);
+			Transform lastSlot = container.transform.FindChild("pos"+(container.transform.childCount - 1));
+			lastSlot.parent = PoolManager.Pools["FichasMano"].transform;
+			Destroy(lastSlot.gameObject);
 		}
 		NGUITools.MarkParentAsChanged(container);
 		NGUITools.FindInParents<UIPanel>(container).alpha = 0.99f;
@@ -332,7 +331,6 @@ public class OnPlayClick : MonoBehaviour
 
 	public void ResetPanel()
 	{
-		UIPanel p = GameObject.Find("UI Board/Camera/Anchor/PanelNotifications").GetComponent<UIPanel>();
-		p.widgetsAreStatic = true;
+		GameObject.Find("UI Board/Camera/Anchor/PanelNotifications").GetComponent<UIPanel>().widgetsAreStatic = true;
 	}
 }
