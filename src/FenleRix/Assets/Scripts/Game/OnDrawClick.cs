@@ -43,8 +43,7 @@ public class OnDrawClick : MonoBehaviour {
 	}
 
 	public bool NoPossibleMovements(){
-		Transform tablero  =  GameObject.Find(Constants.TABLERO+"/ContainerFilas").transform;
-		Transform filas = tablero.transform;
+		Transform filas  =  GameObject.Find(Constants.TABLERO+"/ContainerFilas").transform;
 		Transform fichas = GameObject.Find ("UI Fichas/Camera/Anchor/Panel/Tiles").transform;
 		
 		if (LineIsMandatory().Count > 0) { // Comprobamos si la fila es obligatoria
@@ -90,10 +89,10 @@ public class OnDrawClick : MonoBehaviour {
 
 	public ArrayList LineIsMandatory(){
 		ArrayList listmandatory = new ArrayList();
-		Transform tablero  =  GameObject.Find(Constants.TABLERO+"/ContainerFilas").transform;
-		for (int i = 0; i<tablero.childCount;i++){
-			if (tablero.GetChild(i).GetComponent<Fila>().mandatory){
-				listmandatory.Add(tablero.GetChild(i).GetComponent<Fila>());
+		Transform filas  =  GameObject.Find(Constants.TABLERO+"/ContainerFilas").transform;
+		for (int i = 0; i<filas.childCount;i++){
+			if (filas.GetChild(i).GetComponent<Fila>().mandatory){
+				listmandatory.Add(filas.GetChild(i).GetComponent<Fila>());
 			}
 		}
 		return listmandatory;

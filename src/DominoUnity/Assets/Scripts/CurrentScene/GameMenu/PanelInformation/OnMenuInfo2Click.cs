@@ -24,9 +24,9 @@ public class OnMenuInfo2Click : MonoBehaviour
     void OnClick()
     {        
         panel.widgetsAreStatic = false;
-        Vector3 temp = EncontrarCoordenadasDeFichas(transform.GetComponent<FichaSprite>().GetNumFicha());
-        Vector3 temp2 = tablero.localScale;
-        tablero.localPosition = new Vector3(temp2.x * temp.x, temp2.y * temp.y, temp2.z * temp.z);
+        Vector3 posicionFicha = EncontrarCoordenadasDeFichas(transform.GetComponent<FichaSprite>().GetNumFicha());
+        Vector3 escala = tablero.localScale;
+        tablero.localPosition = new Vector3(escala.x * posicionFicha.x, escala.y * posicionFicha.y, escala.z * posicionFicha.z);
     }
 
     Vector3 EncontrarCoordenadasDeFichas(int ficha)
@@ -34,14 +34,14 @@ public class OnMenuInfo2Click : MonoBehaviour
         Vector3 posicion = new Vector3(0, 0, 0);
         for (int i = 0; i < containerFilas.childCount; i++)
         {
-            Transform tak;
-            Transform filaa = containerFilas.transform.GetChild(i);
-            for (int j = 0; j < filaa.childCount; j++)
+            Transform fichaEnFila;
+            Transform fila = containerFilas.transform.GetChild(i);
+            for (int j = 0; j < fila.childCount; j++)
             {
-                tak = filaa.GetChild(j);
-                if (tak.GetComponent<FichaSprite>().GetNumFicha() == transform.GetComponent<FichaSprite>().GetNumFicha())
+                fichaEnFila = fila.GetChild(j);
+                if (fichaEnFila.GetComponent<FichaSprite>().GetNumFicha() == transform.GetComponent<FichaSprite>().GetNumFicha())
                 {
-                    posicion = new Vector3(-tak.localPosition.x, -tak.localPosition.y, tak.localPosition.z);
+                    posicion = new Vector3(-fichaEnFila.localPosition.x, -fichaEnFila.localPosition.y, fichaEnFila.localPosition.z);
                 }
             }
         }
