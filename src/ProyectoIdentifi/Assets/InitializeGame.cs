@@ -17,7 +17,7 @@ public class InitializeGame : MonoBehaviour {
         GoogleCloudMessaging.checkForNotifications();
 		
 		Application.targetFrameRate = 30;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		if(Application.internetReachability == NetworkReachability.NotReachable)
 		{

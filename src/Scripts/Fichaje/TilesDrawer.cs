@@ -275,7 +275,7 @@ public class TilesDrawer : MonoBehaviour
 		
 		GameObject padre = GameObject.Find(Constants.TABLERO+"/ContainerFilas");
 		int filCount = padre.transform.childCount;
-		Fila fila = (Fila) NGUITools.AddChild<Fila>(padre);
+		Fila fila = NGUITools.AddChild<Fila>(padre);
 		fila.name = "Fila"+(filCount+1);
 		fila.transform.localScale = new Vector3(1f,1f,1f);
 		fila.tag = "locura";
@@ -291,7 +291,7 @@ public class TilesDrawer : MonoBehaviour
 		
 		fila.InitializeFila(filCount+1, lin.owner, lin.open, lin.lastNum, lin.tileCount+1, angResp,false, lin.ultficha);
 		filCount++;
-		Fila fila2 = (Fila) NGUITools.AddChild<Fila>(padre);
+		Fila fila2 = NGUITools.AddChild<Fila>(padre);
 		fila2.name = "Fila"+(filCount+1); 
 		fila2.transform.localScale = new Vector3(1f,1f,1f);
 		fila2.tag = "locura";
@@ -314,7 +314,7 @@ public class TilesDrawer : MonoBehaviour
 		
 		GameObject padre = GameObject.Find(Constants.TABLERO+"/ContainerFilas");
 		int filCount = padre.transform.childCount;
-		Fila fila = (Fila) NGUITools.AddChild<Fila>(padre);
+		Fila fila = NGUITools.AddChild<Fila>(padre);
 		fila.name = "Fila"+(filCount+1);
 		fila.transform.localScale = new Vector3(1f,1f,1f);
 		float ang = lin.angle;
@@ -329,7 +329,7 @@ public class TilesDrawer : MonoBehaviour
 		
 		fila.InitializeFila(filCount+1, lin.owner, lin.open, lin.lastNum, lin.tileCount+1, angResp,false, lin.tileCount);
 		filCount++;
-		Fila fila2 = (Fila) NGUITools.AddChild<Fila>(padre);
+		Fila fila2 = NGUITools.AddChild<Fila>(padre);
 		fila2.name = "Fila"+(filCount+1); 
 		fila2.transform.localScale = new Vector3(1f,1f,1f);
 		if(ang==360){ ang = 0; }
@@ -351,7 +351,7 @@ public class TilesDrawer : MonoBehaviour
 		
 		GameObject padre = GameObject.Find(Constants.TABLERO+"/ContainerFilas");
 		int filCount = padre.transform.childCount;
-		Fila fila = (Fila) NGUITools.AddChild<Fila>(padre);
+		Fila fila = NGUITools.AddChild<Fila>(padre);
 		fila.name = "Fila"+(filCount+1);
 		fila.transform.localScale = new Vector3(1f,1f,1f);
 		float ang = lin.angle;
@@ -366,7 +366,7 @@ public class TilesDrawer : MonoBehaviour
 		
 		fila.InitializeFila(filCount+1, lin.owner, lin.open, lin.lastNum, lin.tileCount, angResp,false, lin.tileCount);
 		filCount++;
-		Fila fila2 = (Fila) NGUITools.AddChild<Fila>(padre);
+		Fila fila2 = NGUITools.AddChild<Fila>(padre);
 		fila2.name = "Fila"+(filCount+1); 
 		fila2.transform.localScale = new Vector3(1f,1f,1f);
 		if(ang==360){ ang = 0; }

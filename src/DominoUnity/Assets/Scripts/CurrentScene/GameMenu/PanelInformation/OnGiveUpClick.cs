@@ -12,7 +12,7 @@ public class OnGiveUpClick : MonoBehaviour {
         if(GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion").transform.childCount > 0)
             Destroy(GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion").transform.GetChild(0).gameObject);
 		
-        GameObject A = (GameObject)NGUITools.AddChild(GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion"), (GameObject)Resources.Load("PopUpMessage"));
-		A.GetComponent<PopUpConfiguration>().ShowPopUp(2, Language.Get("HD_WARN_EXIT"), string.Empty);
+        GameObject currentPopup = NGUITools.AddChild(GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion"), (GameObject)Resources.Load("PopUpMessage"));
+		currentPopup.GetComponent<PopUpConfiguration>().ShowPopUp(2, Language.Get("HD_WARN_EXIT"), string.Empty);
     }
 }

@@ -22,8 +22,8 @@ public class OnLastTakeClick : MonoBehaviour {
         else {
             if (GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion").transform.childCount > 0)
                 Destroy(GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion").transform.GetChild(0).gameObject);
-            GameObject A = (GameObject)NGUITools.AddChild(GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion"), (GameObject)Resources.Load("PopUpMessage"));
-			A.GetComponent<PopUpConfiguration>().ShowPopUp(1, Language.Get("HD_WARN_ULT_TOMA"), string.Empty);
+            GameObject currentPopup = NGUITools.AddChild(GameObject.Find("UI Board/Camera/Anchor/PanelNotifications/PrefabVentanaNotificacion"), (GameObject)Resources.Load("PopUpMessage"));
+			currentPopup.GetComponent<PopUpConfiguration>().ShowPopUp(1, Language.Get("HD_WARN_ULT_TOMA"), string.Empty);
         }
     }
     private void NotifyOtherPlayers()
