@@ -657,10 +657,10 @@ public class OnTileClick : MonoBehaviour
 	}
 	
 	private bool CanDoubleStuntBePlayed(FichaSprite tile){
-		ArrayList array = GameObject.Find("Main").GetComponent<TilesDrawer>().numForStunts;
-		if(array.Count==2){
-			if((int)array[0]==tile.GetNumFichaArriba() && (int)array[1]==tile.GetNumFichaAbajo() || 
-				(int)array[1]==tile.GetNumFichaArriba() && (int)array[0]==tile.GetNumFichaAbajo()){
+		ArrayList numForStunts = GameObject.Find("Main").GetComponent<TilesDrawer>().numForStunts;
+		if(numForStunts.Count==2){
+			if((int)numForStunts[0]==tile.GetNumFichaArriba() && (int)numForStunts[1]==tile.GetNumFichaAbajo() || 
+				(int)numForStunts[1]==tile.GetNumFichaArriba() && (int)numForStunts[0]==tile.GetNumFichaAbajo()){
 				return true;
 			}		
 			return false;

@@ -45,9 +45,9 @@ public class LoadUsersGames : MonoBehaviour {
 		GameObject goPanel = GameObject.Find("UI UserMenu/Camera/Anchor/Panel/YourTurn/Posicionador");
 		
 		GameObject goArr = GameObject.Find("UI UserMenu/Camera/Anchor/Panel/YourTurn/Flechas");
-		int newLength = turns.Length;
+		int numGames = turns.Length;
 		int[] newTurns = CreateYourTurnArray(turns);
-		if(newLength > 2)
+		if(numGames > 2)
 		{
 			for(int i=0; i < goPanel.transform.childCount; i++)
 			{
@@ -61,7 +61,7 @@ public class LoadUsersGames : MonoBehaviour {
 		{
 			goPanel.transform.FindChild("YourTurnGames(Clone)003").gameObject.SetActive(true);
 			goPanel.transform.FindChild("YourTurnGames(Clone)003").GetComponent<FillGames>().DrawYourClaquetas(names, ids, rounds, remTiles, date, turns, types, numPla, levels, roundmax, states);
-			if(newLength == 0)
+			if(numGames == 0)
 			{
 				goPanel.transform.FindChild("YourTurnGames(Clone)003").transform.FindChild("Label").GetComponent<UILabel>().text = Language.Get("HD_USMENU_VACIO");
 				goPanel.transform.FindChild("YourTurnGames(Clone)003").transform.FindChild("Label").gameObject.SetActive(true);

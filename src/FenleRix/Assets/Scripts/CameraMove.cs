@@ -59,11 +59,11 @@ public class CameraMove : MonoBehaviour {
 		SetIsSwipe(true);
 	}
 	
-	public void SetIsSwipe(bool tmp){
-		isSwipe = tmp;
+	public void SetIsSwipe(bool swipe){
+		isSwipe = swipe;
 	}
 
-	public void SetBeingDragged(bool tmp){
-		beingDragged = tmp;
+	public void SetBeingDragged(bool dragged){
+		beingDragged = dragged;
 	}
 }

@@ -5,9 +5,9 @@ public class OpenIconPositioner : MonoBehaviour {
 	
 	public void SetIconPosition(GameObject fich, float ang) {
 		
-		Vector2 cs = fich.GetComponent<UIAnchor> ().relativeOffset;
+		Vector2 offset = fich.GetComponent<UIAnchor> ().relativeOffset;
 		
-		transform.localPosition = new Vector3 ((cs.x * 1024), (cs.y * 1024) + ((Mathf.Sin (ang)) * 120), fich.transform.localPosition.z);
+		transform.localPosition = new Vector3 ((offset.x * 1024), (offset.y * 1024) + ((Mathf.Sin (ang)) * 120), fich.transform.localPosition.z);
 	}
 	
 	public void HideIcon() {

@@ -80,8 +80,8 @@ public class ShowGameInfo : MonoBehaviour {
 				if (transform.FindChild("IntroTurno(Clone)") != null) {
 					Destroy(transform.FindChild("IntroTurno(Clone)").gameObject);
 				}
-				GameObject i = NGUITools.AddChild(this.gameObject, turnDisplay);
-				i.GetComponent<TurnIntroManager> ().LoadUserInformation (nam, op, lt, rt, GetSpriteById(ic), GetSpriteSizeById(ic));
+				GameObject turnIntro = NGUITools.AddChild(this.gameObject, turnDisplay);
+				turnIntro.GetComponent<TurnIntroManager> ().LoadUserInformation (nam, op, lt, rt, GetSpriteById(ic), GetSpriteSizeById(ic));
 			}
 		} else {
 			transform.FindChild("Info"+num+"/Background/Circulo").GetComponent<UISprite>().color = new Color(157f/255f, 157f/255f, 157f/255f, 255f);
