@@ -19,11 +19,11 @@ public class OnDeletePlayerClick : MonoBehaviour{
             if(!playerContainer.transform.GetChild(i).FindChild("Label").GetComponent<UILabel>().text.Equals(transform.parent.parent.FindChild("Label").GetComponent<UILabel>().text))
             {
                 //Eliminamos la parte decimal
-                int up = j / 2;
+                int row = j / 2;
                 //quitamos lo entero
-                int down = j % 2;
+                int column = j % 2;
                 //Se recoloca el nuevo cuadro con el jugador añadido
-                playerContainer.transform.GetChild(i).localPosition = new Vector3(-460 + down * 480, 100 - (float)(up * 120) , 0);
+                playerContainer.transform.GetChild(i).localPosition = new Vector3(-460 + column * 480, 100 - row * 120 , 0);
                 j = j + 1;
             }
         }

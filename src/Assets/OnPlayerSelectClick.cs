@@ -19,13 +19,13 @@ public class OnPlayerSelectClick : MonoBehaviour {
         if(playerContainer.transform.childCount < Constants.MaxNumberOfPlayers-1)
         {
             //Eliminamos la parte decimal
-            int aux = playerContainer.transform.childCount / 2;
+            int row = playerContainer.transform.childCount / 2;
             //quitamos lo entero
-            int aux2 = playerContainer.transform.childCount % 2;
+            int column = playerContainer.transform.childCount % 2;
 
             //Se coloca el jugador en el sitio correspondiente de la lista
             GameObject clone = NGUITools.AddChild(playerContainer, player);
-            clone.transform.localPosition = new Vector3(-460 + aux2 * 480, 100 - (float)(aux * 120), 0);
+            clone.transform.localPosition = new Vector3(-460 + column * 480, 100 - row * 120, 0);
 
             //Se añaden los datos del jugador
             string text = transform.FindChild("Label").GetComponent<UILabel>().text;

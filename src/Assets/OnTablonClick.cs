@@ -34,11 +34,11 @@ public class OnTablonClick : MonoBehaviour {
             //Se muestra el menú de surgimiento
             GameObject clone = NGUITools.AddChild(gameObject, menu);
             //Eliminamos la parte decimal
-            int aux = playerContainer.transform.childCount / 2;
+            int row = playerContainer.transform.childCount / 2;
             //quitamos lo entero
-            int aux2 = playerContainer.transform.childCount % 2;
+            int column = playerContainer.transform.childCount % 2;
             //Cambiamos su sitio
-            clone.transform.localPosition = new Vector3(-260 + aux2 * 480, 100 - (float)(aux * 120), 0);
+            clone.transform.localPosition = new Vector3(-260 + column * 480, 100 - row * 120, 0);
             //Cogemos la lista de amigos
             ISFSObject sfsObj = new SFSObject();
             sfsObj.PutInt("usuario", PlayerPrefs.GetInt("playId"));
@@ -52,7 +52,7 @@ public class OnTablonClick : MonoBehaviour {
         //Para almacenar el sitio clonado
         GameObject clone;
         //Donde se colocarán los clones
-        GameObject aux = GameObject.Find("UI UserMenu/Camera/Anchor/Panel/FiltroNombre/Posicionador/Amigos/Nuevo Rodaje2(Clone)/Friends");
+        GameObject container = GameObject.Find("UI UserMenu/Camera/Anchor/Panel/FiltroNombre/Posicionador/Amigos/Nuevo Rodaje2(Clone)/Friends");
         int i = 0;
         for (int j = 0; j < ids.Length; j++)
         {
@@ -67,11 +67,11 @@ public class OnTablonClick : MonoBehaviour {
             //Se comprueba que el jugador no haya sido colocado ya
             if (PlayerNotPlacedYet(name.Substring(0, size)) && ids[j]!=PlayerPrefs.GetInt("playId"))
             {
-                clone = NGUITools.AddChild(aux, friend);
+                clone = NGUITools.AddChild(container, friend);
                 //Se añaden el nombre del amigo
                 clone.transform.FindChild("Label").GetComponent<UILabel>().text = name.Substring(0, size);
                 //Se cambia su sitio según su número en la lista
-                clone.transform.localPosition = new Vector3(0, (float)(-(66)*(i + 1)), 0);
+                clone.transform.localPosition = new Vector3(0, -66 * (i + 1), 0);
                 //Se añaden los datos de los amigos
                 clone.AddComponent<Player>();
                 clone.GetComponent<Player>().SetId(ids[j]);
@@ -117,10 +117,10 @@ public class OnTablonClick : MonoBehaviour {
         if (isListShowwing && areNamesLoaded && text != transform.FindChild("Nuevo Rodaje2(Clone)/Input").GetComponent<UIInput>().text)
         {
             //Bucle donde eliminamos la lista actual para crear una nueva con los datos actualizados
-            GameObject aux = GameObject.Find("UI UserMenu/Camera/Anchor/Panel/FiltroNombre/Posicionador/Amigos/Nuevo Rodaje2(Clone)/Friends");
-            for (int j = 0; j < aux.transform.GetChildCount(); j++)
+            GameObject container = GameObject.Find("UI UserMenu/Camera/Anchor/Panel/FiltroNombre/Posicionador/Amigos/Nuevo Rodaje2(Clone)/Friends");
+            for (int j = 0; j < container.transform.GetChildCount(); j++)
             {
-                Destroy(aux.transform.GetChild(j).gameObject);
+                Destroy(container.transform.GetChild(j).gameObject);
             }
 
             //Cogemos el texto introducido para comparar su similitud con las entradas de las partidas
