@@ -44,8 +44,7 @@ public class OnRoundInfoClose : MonoBehaviour {
 						}
 						else
 						{
-								Game game = GameObject.Find("Main").GetComponent<Game>();
-								int idP = game.GetId();
+								int idP = GameObject.Find("Main").GetComponent<Game>().GetId();
 
 								ISFSObject newEndRoundData = new SFSObject();
 								newEndRoundData.PutInt("partida", idP);

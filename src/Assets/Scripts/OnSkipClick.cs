@@ -5,10 +5,6 @@ using Sfs2X.Entities.Data;
 
 public class OnSkipClick : MonoBehaviour {
 
-    public OnSkipClick()
-    {
-    }
-
 		void Start () {
 				transform.FindChild ("Label").GetComponent<UILabel> ().text = Language.Get ("HD_GAME_PASAR");
 		}
@@ -43,8 +39,7 @@ public class OnSkipClick : MonoBehaviour {
 
 				GameObject.Find("UI GameMenu/Camera/Anchor/Pestagnas/Pestagna_inferior/1stButton").GetComponent<ButtonManager>().ChangeButton(3);
 
-				TilesDrawer tileDr = GameObject.Find("Main").GetComponent<TilesDrawer> ();
-				tileDr.RedrawDisponibility ();
+				GameObject.Find("Main").GetComponent<TilesDrawer> ().RedrawDisponibility ();
 		}
 
 		public void ForceSkip()
@@ -78,8 +73,7 @@ public class OnSkipClick : MonoBehaviour {
 				
 				GameObject.Find("UI GameMenu/Camera/Anchor/Pestagnas/Pestagna_inferior/1stButton").GetComponent<ButtonManager>().ChangeButton(3);
 				
-				TilesDrawer tileDr = GameObject.Find("Main").GetComponent<TilesDrawer> ();
-				tileDr.RedrawDisponibility ();
+				GameObject.Find("Main").GetComponent<TilesDrawer> ().RedrawDisponibility ();
 		}
 
 		public void CloseBlockBusterLine()
