@@ -345,9 +345,9 @@ public class OnTileClick : MonoBehaviour
 					ArrayList lineMandatory = LineIsMandatory();
 					if(lineMandatory.Count > 0)
 					{
-						for(int t3=0; t3<lineMandatory.Count; t3++)
+						for(int t=0; t<lineMandatory.Count; t++)
 						{
-							Fila filaAux = (Fila)lineMandatory[t3];
+							Fila filaAux = (Fila)lineMandatory[t];
 							if(filaAux.lastNum == transform.GetComponent<FichaSprite>().GetNumFichaAbajo() 
 								|| filaAux.lastNum == transform.GetComponent<FichaSprite>().GetNumFichaArriba() 
 								|| transform.GetComponent<FichaSprite>().GetNumFicha() > Constants.ticketNumber 
